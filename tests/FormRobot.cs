@@ -59,7 +59,7 @@ namespace Dorvitec.Tests
                 try
                 {
                     // 已处理的消息框正在关闭，跳过
-                    form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !(f is FormLoading) && !(handled.Contains(f) && f.GetType().Name == "MessageBoxForm"));
+                    form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.IsHandleCreated && !(f is FormLoading) && !(handled.Contains(f) && f.GetType().Name == "MessageBoxForm"));
                 }
                 catch (InvalidOperationException)
                 {

@@ -51,7 +51,7 @@ namespace Dorvitec.Tests
 
         private void Drive()
         {
-            List<Form> handled = new List<Form>();
+            HashSet<Form> handled = new HashSet<Form>();
             while (!stop)
             {
                 Thread.Sleep(300);
@@ -65,11 +65,15 @@ namespace Dorvitec.Tests
                 {
                     continue;
                 }
-                if (form != null && steps.Count > 0 && form.GetType().Name == steps.Peek().Item1)
+                if (form == null)
+                {
+                    continue;
+                }
+                if (steps.Count > 0 && form.GetType().Name == steps.Peek().Item1)
                 {
                     form.BeginInvoke(steps.Dequeue().Item2, form);
                 }
-                else if (form != null && !handled.Contains(form))
+                else if (!handled.Contains(form))
                 {
                     strays.Add(form.Text);
                     form.BeginInvoke(new Action<Form>(Close), form);

@@ -199,7 +199,7 @@ namespace Dorvitec.Start
                 if (process.Id != current.Id)
                 {
                     //保证要开启的进程的路径跟正在运行的路径一致 
-                    if (System.Reflection.Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == current.MainModule.FileName)
+                    if (System.Reflection.Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
                     {
                         //返回已经存在的进程 
                         return process;

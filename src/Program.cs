@@ -27,7 +27,7 @@ namespace Dorvitec.Start
         #endregion
 
         #region 判断程序是否多次开启
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
 
@@ -217,8 +217,8 @@ namespace Dorvitec.Start
         {
             System.Windows.Forms.MessageBox.Show("该程序已经运行！", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
-            // WS_SHOWNORMAL restores a minimized window before it is brought to the front.
-            ShowWindowAsync(instance.MainWindowHandle, WS_SHOWNORMAL);
+            // SW_SHOWNORMAL restores a minimized window before it is brought to the front.
+            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);
             SetForegroundWindow(instance.MainWindowHandle);
         }
 

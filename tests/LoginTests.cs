@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Dorvitec.Common;
 using Dorvitec.PosOne;
@@ -69,7 +71,16 @@ namespace Dorvitec.Tests
         public void UnreachableServiceIsShownAndNoLoginOpens()
         {
             Service.GetCommonService().Url = "http://127.0.0.1:1";
-            new FormRobot().On("MessageBoxForm", FormRobot.Close).Run(StartLogon);
+            new FormRobot().On("MessageBoxForm", delegate (Form form)
+            {
+                // 先让启动画面的线程自己结束：Mono 下 Application.Exit 关闭活着的画面线程的窗口会卡住
+                foreach (Form loading in Application.OpenForms.OfType<FormLoading>().ToArray())
+                {
+                    loading.BeginInvoke(new Action<Form>(delegate (Form f) { f.DialogResult = DialogResult.Cancel; }), loading);
+                }
+                Thread.Sleep(1000);
+                form.Close();
+            }).Run(StartLogon);
         }
     }
 }
